@@ -1,0 +1,107 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class Enemies1 : MonoBehaviour {
+
+    public Transform firstPosition;
+    public Transform secondPosition;
+    public float stopTime;
+    public float speed;
+
+    private SpriteRenderer renderer;
+    Animator anim;
+
+    bool isPatrol = true;
+    bool cory = true;
+
+    void Start()
+    {
+        anim = GetComponent<Animator>();
+        StartCoroutine(Patrol());
+        renderer = GetComponent<SpriteRenderer>();
+
+        
+    }
+
+    /// <summary>
+    /// Walks between the two points and waits stopTime at each end. The loop runs until cory is
+    /// cleared.
+    /// </summary>
+    IEnumerator Patrol()
+    {
+        while (cory)
+        {
+            anim.SetTrigger("Move");
+            // MoveTowards never overshoots, so the enemy lands exactly on the target and the
+            // strict > 0 test ends.
+            while (Vector2.Distance(this.transform.position, firstPosition.position) > 0f)
+            {
+                // With isPatrol false the enemy holds still, but the loop keeps waiting frame by
+                // frame.
+                if (isPatrol)
+                {
+                    this.transform.position = Vector2.MoveTowards(this.transform.position, firstPosition.position, speed * Time.deltaTime);
+                    
+                }
+
+                yield return null;
+            }
+
+            anim.SetTrigger("Stop");
+            yield return new WaitForSeconds(stopTime);
+            anim.SetTrigger("Move");
+
+            while (Vector2.Distance(this.transform.position, secondPosition.position) > 0f)
+            {
+                if (isPatrol)
+                {
+                    this.transform.position = Vector2.MoveTowards(this.transform.position, secondPosition.position, speed * Time.deltaTime);
+                   
+                }
+
+                yield return null;
+            }
+
+            anim.SetTrigger("Stop");
+            yield return new WaitForSeconds(stopTime);
+        }
+        
+    }
+
+    void OnTriggerEnter2D(Collider2D collision)
+    {
+        // Damage goes to the player singleton whenever a Player-layer collider enters.
+        if(collision.gameObject.layer == LayerMask.NameToLayer("Player"))
+        {
+            Player.Instance.Damage();
+        }
+    }
+
+
+    
+
+    public void Sleep()
+    {
+        anim.SetTrigger("Sleep");
+        // Clearing cory ends the patrol loop at its next check.
+        cory = false;
+        Destroy(gameObject);
+    }
+
+
+    public void Asleep()
+    {
+        
+
+        // Starts a new Patrol coroutine. Each call adds one, alongside any already running.
+        anim.SetTrigger("Move");
+        cory = true;
+        StartCoroutine(Patrol());
+        GetComponent<BoxCollider2D>().enabled = true;
+
+    }
+
+
+
+}
