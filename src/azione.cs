@@ -1,0 +1,11 @@
+public enum azione
+{
+    ChangeGravity,
+    ChangeMusic,
+    Crouch,
+    Hit,
+    Jump,
+    Move,
+    Shoot,
+    Stop
+}
