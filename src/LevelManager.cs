@@ -66,6 +66,8 @@ public class LevelManager : MonoBehaviour {
     public void PlayScene()
     {
         Player.Instance.Move();
+        play = true;
+        pause = false;
         playView = true;
         pauseView = false;
         
