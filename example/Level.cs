@@ -105,4 +105,17 @@ public static class Level
         enemy.firstPosition = enemy.secondPosition = body.transform;
         return enemy;
     }
+
+    /// <summary>An EndBug at x that loads levelName; the canvas shows and the loading animation hides.</summary>
+    public static EndBug End(float x, string levelName, GameObject fireworks)
+    {
+        EndBug end = Thing("EndBug", x, 0.5f).AddComponent<EndBug>();
+        end.fuochi = end.fuochi2 = fireworks;
+        end.levelName = levelName;
+        end.cameraMain = Camera.main;
+        end.canvas = new GameObject("Canvas");
+        end.loadingAnimation = new GameObject("Loading");
+        end.loadingAnimation.SetActive(false);
+        return end;
+    }
 }

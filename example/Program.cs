@@ -38,13 +38,7 @@ public static class Program
             wall.rock = new GameObject("Rock");
             wall.rock.AddComponent<Animator>().enabled = false;
             Level.Enemy<Enemies1>(18);
-            EndBug end = Level.Thing("EndBug", 22, 0.5f).AddComponent<EndBug>();
-            end.fuochi = end.fuochi2 = fireworks;
-            end.levelName = "Livello2";
-            end.cameraMain = Camera.main;
-            end.canvas = new GameObject("Canvas");
-            end.loadingAnimation = new GameObject("Loading");
-            end.loadingAnimation.SetActive(false);
+            Level.End(22, "Livello2", fireworks);
         };
         Engine.AddScene("Livello2", build);
         Level.Load(build, "Livello1");

@@ -116,16 +116,7 @@ public class PlayerTests
         var fireworks = new GameObject("Fuochi");
         EndBug end = null;
         Engine.AddScene("Next", () => { });
-        Player player = Walk(azione.Crouch, 1, p =>
-        {
-            end = Level.Thing("EndBug", 2.5f, 0.5f).AddComponent<EndBug>();
-            end.fuochi = end.fuochi2 = fireworks;
-            end.levelName = "Next";
-            end.cameraMain = Camera.main;
-            end.canvas = new GameObject("Canvas");
-            end.loadingAnimation = new GameObject("Loading");
-            end.loadingAnimation.SetActive(false);
-        });
+        Player player = Walk(azione.Crouch, 1, p => end = Level.End(2.5f, "Next", fireworks));
         float x = player.transform.position.x;
         Level.Run(0.5f);
         Assert.True(Triggered(player, "Victory"));
