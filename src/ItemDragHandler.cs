@@ -109,9 +109,9 @@ public class ItemDragHandler : MonoBehaviour
     /// </summary>
     void OnTriggerExit2D(Collider2D collision)
     {
-        cube = null;
         if (collision.gameObject.layer == LayerMask.NameToLayer("Action"))
         {
+            cube = null;
             cubeCollision = false;
         }
     }

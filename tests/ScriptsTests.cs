@@ -53,6 +53,12 @@ public class ScriptsTests
         Level.Drag(new Vector2(4, 0), new Vector2(4, 3));
         Level.Drop();
         Assert.Equal(new Vector2(4, 0), (Vector2)b.position);
+
+        Level.Drag(new Vector2(2, 0), new Vector2(2, 0));
+        Input.mousePosition = Level.Screen(new Vector2(3.4f, 0));
+        Engine.Frame();
+        Level.Drop();
+        Assert.Equal(new Vector2(2, 0), (Vector2)a.position);
     }
 
     [Fact]
