@@ -78,7 +78,7 @@ public static class Program
             for (; seen < done.Count; seen++)
                 WriteLine($"  player at {player.transform.position}: {done[seen]}");
             if (music.isPlaying && !playing)
-                WriteLine($"  player at {player.transform.position}: ChangeMusic, Enemies1 left: {Object.FindObjectsOfType<Enemies1>().Length}");
+                WriteLine($"  player at {player.transform.position}: ChangeMusic, Enemies1 awake: {Object.FindObjectsOfType<Enemies1>().Count(e => e.GetComponent<BoxCollider2D>().enabled)}");
         }
         WriteLine(SceneManager.GetActiveScene().name + " loaded");
     }

@@ -86,7 +86,7 @@ public class Enemies1 : MonoBehaviour {
         anim.SetTrigger("Sleep");
         // Clearing cory ends the patrol loop at its next check.
         cory = false;
-        Destroy(gameObject);
+        GetComponent<BoxCollider2D>().enabled = false;
     }
 
 

@@ -53,7 +53,7 @@ public class PlayerTests
         Walk(azione.ChangeMusic, 0.4f, p => { p.music = music; enemy = Level.Enemy<Enemies1>(8); });
         Assert.Same(music, GameManager.Instance.audioMixer.clip);
         Assert.True(GameManager.Instance.audioMixer.isPlaying);
-        Assert.True(Triggered(enemy, "Sleep") && enemy == null);
+        Assert.True(Triggered(enemy, "Sleep") && !enemy.GetComponent<BoxCollider2D>().enabled);
 
         Player player = Walk(azione.Stop, 0.5f);
         float x = player.transform.position.x;
