@@ -13,7 +13,7 @@ public class Enemies1 : MonoBehaviour {
     Animator anim;
 
     bool isPatrol = true;
-    bool cory = true;
+    bool awake = true;
 
     void Start()
     {
@@ -25,12 +25,12 @@ public class Enemies1 : MonoBehaviour {
     }
 
     /// <summary>
-    /// Walks between the two points and waits stopTime at each end. The loop runs until cory is
+    /// Walks between the two points and waits stopTime at each end. The loop runs until awake is
     /// cleared.
     /// </summary>
     IEnumerator Patrol()
     {
-        while (cory)
+        while (awake)
         {
             anim.SetTrigger("Move");
             // MoveTowards never overshoots, so the enemy lands exactly on the target and the
@@ -84,8 +84,8 @@ public class Enemies1 : MonoBehaviour {
     public void Sleep()
     {
         anim.SetTrigger("Sleep");
-        // Clearing cory ends the patrol loop at its next check.
-        cory = false;
+        // Clearing awake ends the patrol loop at its next check.
+        awake = false;
         GetComponent<BoxCollider2D>().enabled = false;
     }
 
@@ -96,7 +96,7 @@ public class Enemies1 : MonoBehaviour {
 
         // Starts a new Patrol coroutine. Each call adds one, alongside any already running.
         anim.SetTrigger("Move");
-        cory = true;
+        awake = true;
         StartCoroutine(Patrol());
         GetComponent<BoxCollider2D>().enabled = true;
 
