@@ -26,8 +26,7 @@ public class ItemDragHandler : MonoBehaviour
         if (isInDrag)
         {
             
-            Vector3 pos = Input.mousePosition;
-            pos = Camera.main.ScreenToWorldPoint(pos);
+            Vector3 pos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
             // Applies the grab offset stored in OnMouseDown so the tile doesn't jump to the
             // cursor.
             transform.localPosition = new Vector3(pos.x - startPosX, pos.y - startPosY, 0);
@@ -73,8 +72,7 @@ public class ItemDragHandler : MonoBehaviour
         if (Input.GetMouseButtonDown(0) && LevelManager.Instance.pause)
         {
            
-            Vector3 pos = Input.mousePosition;
-            pos = Camera.main.ScreenToWorldPoint(pos);
+            Vector3 pos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
             startPosX = pos.x - this.transform.localPosition.x;
             startPosY = pos.y - this.transform.localPosition.y;
             isInDrag = true;
