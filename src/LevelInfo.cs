@@ -17,11 +17,9 @@ public class LevelInfo : MonoBehaviour
 
     private void Start()
     {
-        int z, n;
-        List<Vector2> pointsFinal;
         // Builds two rows of sizeGrid*2 slots, 2 units apart, and advances posXGrid itself. For
         // example, sizeGrid 3 with posXGrid 0 gives x = 0, 2, ..., 10 in each row.
-        for (z = 0; z < sizeGrid * 2; z++)
+        for (int z = 0; z < sizeGrid * 2; z++)
         {
             pointsGrid.Add(new Vector2(posXGrid, posYGrid));
             pointsGrid2.Add(new Vector2(posXGrid, posYGrid2));
@@ -31,13 +29,13 @@ public class LevelInfo : MonoBehaviour
             Instantiate(emptyBox, pointsGrid2[z], Quaternion.identity);
         }
         // Union drops duplicate points, which can only occur if both rows share one height.
-        pointsFinal = pointsGrid.Union(pointsGrid2).ToList();
+        List<Vector2> pointsFinal = pointsGrid.Union(pointsGrid2).ToList();
 
         if (allEvents.Count != 0)
         {
             // Each event takes a distinct random slot. Events beyond the slot count are never
             // placed.
-            for (n = 0; n < allEvents.Count && pointsFinal.Count > 0; n++)
+            for (int n = 0; n < allEvents.Count && pointsFinal.Count > 0; n++)
             {
                 int numero = Random.Range(0, pointsFinal.Count);
                 Instantiate(allEvents[n], pointsFinal[numero], Quaternion.identity);
